@@ -14,6 +14,8 @@ public class playerController_SinglePlayer : MonoBehaviour
     private GameObject _ui;
     private Transform _menu;
     public gameMenu _gamemenu;
+    private HUDController hud;
+    private animationController ac;
     // Start is called before the first frame update
     void Start()
     {
@@ -31,6 +33,8 @@ public class playerController_SinglePlayer : MonoBehaviour
         Debug.Log(_ui);
         _menu=_ui.transform.Find("Menu");
         _gamemenu=_menu.GetComponent<gameMenu>();
+        hud=_ui.transform.GetComponent<HUDController>();
+        ac=character.GetChild(0).GetChild(0).GetComponent<animationController>();
     }
     /// <summary>
     /// Menu toggling and movement run in FixedUpdate so the input latched in Update is consumed
@@ -53,10 +57,13 @@ public class playerController_SinglePlayer : MonoBehaviour
             // Move still runs with cleared input so gravity and friction keep acting while paused.
             _input.ResetKeyInput2();
             pm.Move(_input);
+            hud.UpdateSpeedText(pm.getSpeed(rb.velocity));
             return;
         }
         
         pm.Move(_input);
+        hud.UpdateSpeedText(pm.getSpeed(rb.velocity));
+        ac.UpdateAnimation(_input);
         _input.ResetKeyInput1();
     }
 }

@@ -156,4 +156,21 @@ public class JobTests
         Assert.True(outline==null);
         Assert.Contains("Item+1",log.ToString());
     }
+
+    [Fact]
+    public void TheReadOutShowsTheHorizontalSpeedWithTwoDecimals(){
+        Play("20 W","1 Space","3");
+        Assert.False(pm.isGrounded);
+        Assert.Equal("6.00",speedText.text);
+    }
+
+    [Fact]
+    public void TheAnimationEasesTowardTheHeldDirection(){
+        Play("10 D");
+        float x=anim.GetFloat("x");
+        Assert.InRange(x,0.5f,0.99f);
+        Assert.Equal(0,anim.GetFloat("z"),3);
+        Play("5");
+        Assert.InRange(anim.GetFloat("x"),0.01f,x/2);
+    }
 }
