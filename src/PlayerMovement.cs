@@ -213,7 +213,7 @@ public class PlayerMovement : MonoBehaviour
             // If ground is close below, uncrouching sets the body on it; it is only refused when
             // there is both ground below and a ceiling above.
             if (Physics.BoxCast(rb.position,edi,Vector3.down,out airHit,transform.rotation,bc.size.y*7/12)){
-                wan=new Vector3(rb.position.x,bc.size.y/2+airHit.point.y,rb.position.z);
+                wan=new Vector3(rb.position.x,bc.size.y*2/3+airHit.point.y,rb.position.z);
                 if(Physics.BoxCast(rb.position,edi,Vector3.up,transform.rotation,bc.size.y*7/12)){
                     return;
                 }

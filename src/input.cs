@@ -65,8 +65,10 @@ public class input : MonoBehaviour
         attack2=false;
     }
     public void Update(){
-        // While the menu is open nothing is sampled, so the Escape that closes it must come
-        // through another path.
+        // While the menu is open only Escape is sampled, so it closes the menu as well.
+        if(Input.GetKeyDown(KeyCode.Escape)){
+            esc=true;
+        }
         if(playerController._gamemenu.menuing){
             return;
         }
@@ -112,9 +114,6 @@ public class input : MonoBehaviour
         // Scrolling down also triggers a jump.
         if(Input.GetAxisRaw("Mouse ScrollWheel")<0){
             ji=true;
-        }
-        if(Input.GetKeyDown(KeyCode.Escape)){
-            esc=true;
         }
         if(Input.GetKeyDown(KeyCode.E)){
             ei=true;

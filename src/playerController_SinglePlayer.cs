@@ -50,7 +50,7 @@ public class playerController_SinglePlayer : MonoBehaviour
                 _gamemenu.openGameMenu();
                 
             }
-            // Cleared here because input.Update stops sampling while the menu is open.
+            // Cleared here so one press toggles the menu once.
             _input.esc=false;
         }
         if(_gamemenu.menuing){

@@ -13,8 +13,7 @@ public class playerInteract : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Uses the item that was last highlighted, which may no longer be in range since leaving a
-        // trigger does not clear it.
+        // Uses the item whose trigger the player is in; leaving the trigger clears it.
         if(_input.ei&&lastItem!=null){
             lastItem.use();
         }
@@ -32,6 +31,9 @@ public class playerInteract : MonoBehaviour
         if(other.gameObject.layer==6){
             Item item=other.GetComponent<Item>();
             item.outlineOff();
+            if(lastItem==item){
+                lastItem=null;
+            }
         }
 
     }

@@ -113,12 +113,14 @@ public class JobTests
     }
 
     [Fact]
-    public void EscapeOpensTheMenuAndFreezesInputResumeClosesItQuitQuits(){
+    public void EscapeOpensTheMenuAndFreezesInputEscapeOrResumeClosesItQuitQuits(){
         Play("1 Escape","1");
         Assert.Equal((true,CursorLockMode.None),(menu.menuing,Cursor.lockState));
         Play("20 W");
         At(start);
-        Play("resume");
+        Play("1 Escape","1");
+        Assert.Equal((false,CursorLockMode.Locked),(menu.menuing,Cursor.lockState));
+        Play("1 Escape","1","resume");
         Assert.Equal((false,CursorLockMode.Locked),(menu.menuing,Cursor.lockState));
         bool quit=false;
         Application.quitting+=()=>quit=true;
@@ -146,7 +148,8 @@ public class JobTests
     public void EnteringOutlinesLeavingClearsAndEUsesTheItem(){
         Play("22 S");
         Assert.Equal(Color.yellow,outline.OutlineColor);
-        Play("30 S");
+        Play("30 S","1 E","1");
+        Assert.True(outline!=null);
         Assert.Equal(Color.black,outline.OutlineColor);
 
         Build();
