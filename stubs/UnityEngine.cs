@@ -104,7 +104,7 @@ namespace UnityEngine
             up=new HashSet<KeyCode>(last.Except(held));
             last=new HashSet<KeyCode>(held);
         }
-        internal static void Clear(){ held.Clear(); axes.Clear(); Edges(); Edges(); }
+        internal static void Clear(){ held.Clear(); axes.Clear(); last.Clear(); down.Clear(); up.Clear(); }
     }
 
     public static class Time
