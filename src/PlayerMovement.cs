@@ -99,9 +99,7 @@ public class PlayerMovement : MonoBehaviour
             newspeed=0;
         }
         // Turns newspeed into a scale factor so all three axes shrink in proportion.
-        if(newspeed!=speed){
-            newspeed/=speed;
-        }
+        newspeed/=speed;
         vec.x*=newspeed;
         vec.y*=newspeed;
         vec.z*=newspeed;
@@ -182,8 +180,8 @@ public class PlayerMovement : MonoBehaviour
         current_speed=Vector3.Dot(vel,wishDir);
         // Gravity is applied by hand, so the rigidbody's own gravity is presumably unused.
         vel.y=rb.velocity.y-9.8f*Time.fixedDeltaTime;
-        // Also true with no input, so vertical velocity still updates above.
-        if(current_speed==0){
+        // Only with no input; vertical velocity still updates above.
+        if(wishDir.magnitude==0){
             return;
         }
         // Air gain is only added while speed along wishDir is under 0.4, and at most airAccelerate

@@ -37,12 +37,10 @@ public class input : MonoBehaviour
 
     }
     /// <summary>
-    /// Clears one-shot and axis input after each physics step; ei and di are left alone because
-    /// they are held-key states cleared on release.
+    /// Clears one-shot and mouse input after each physics step; xi, zi, ei and di are left alone
+    /// because they are held-key states, so every physics step of a frame moves with them.
     /// </summary>
     public void ResetKeyInput1(){
-        xi=0;
-        zi=0;
         mx=0;
         my=0;
         ji=false;
@@ -51,7 +49,7 @@ public class input : MonoBehaviour
         attack2=false;
     }
     /// <summary>
-    /// Same as ResetKeyInput1 but also clears ei, used while the menu is open.
+    /// Same as ResetKeyInput1 but also clears xi, zi and ei, used while the menu is open.
     /// </summary>
     public void ResetKeyInput2(){
         xi=0;
@@ -70,6 +68,10 @@ public class input : MonoBehaviour
             esc=true;
         }
         if(playerController._gamemenu.menuing){
+            // Releasing crouch is still sampled, so crouch does not stick after the menu.
+            if(Input.GetKeyUp(KeyCode.LeftControl)){
+                di=false;
+            }
             return;
         }
 	mx=Input.GetAxisRaw("Mouse X");

@@ -25,6 +25,11 @@ public class JobTests
         Assert.Equal(6,Speed,2);
         Play("40");
         Assert.Equal(0,Speed,3);
+
+        Build();
+        pm.friction=0;
+        Play("20 W","5");
+        Assert.Equal(6,Speed,2);
     }
 
     [Fact]
@@ -47,6 +52,10 @@ public class JobTests
         Assert.Equal(6,Speed,2);
         Play("5 S");
         Assert.Equal(5.6f,rb.velocity.z,2);
+
+        Build();
+        Play("1 Space","10 W");
+        Assert.Equal(0.4f,Speed,2);
     }
 
     [Fact]
