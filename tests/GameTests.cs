@@ -5,9 +5,9 @@ using Xunit;
 using static Game;
 
 // Each test plays the scene as the example builds it, with the example's commands.
-public class JobTests
+public class GameTests
 {
-    public JobTests(){ Build(); }
+    public GameTests(){ Build(); }
 
     static void Play(params string[] lines){ foreach(var line in lines) Run(line); }
     static Vector3 Pos=>character.position;
