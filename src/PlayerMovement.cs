@@ -40,13 +40,12 @@ public class PlayerMovement : MonoBehaviour
     }
 
     public void Move(input _input){
-        RaycastHit hit=new RaycastHit();
-        hit=groundHit();
+        RaycastHit hit=groundHit();
         Vector3 hitNormal=hit.normal;
         
         // No ground hit returns Vector3.left (90 degrees), so the player counts as airborne;
         // surfaces at about 45 degrees or steeper also count as airborne.
-        isGrounded=Mathf.Abs(Vector3.Angle(hitNormal,Vector3.up))<45-0.12?true:false;
+        isGrounded=Mathf.Abs(Vector3.Angle(hitNormal,Vector3.up))<45-0.12;
 
         // Zeroes vertical speed on the step the player leaves the ground, so slope-following
         // velocity does not launch them.
@@ -114,10 +113,10 @@ public class PlayerMovement : MonoBehaviour
         // Only the part of velocity along wishDir counts, so adding speed sideways is uncapped by
         // current speed.
         current_speed=Vector3.Dot(vel,wishDir);
-        wishSpeed=wishDir.magnitude*(current_max_speed);
+        wishSpeed=wishDir.magnitude*current_max_speed;
 
         add_speed=wishSpeed-current_speed;
-        accelSpeed=(ke*accelerate*Time.fixedDeltaTime*wishSpeed);
+        accelSpeed=ke*accelerate*Time.fixedDeltaTime*wishSpeed;
         // Caps the gain so ground speed along wishDir never exceeds wishSpeed.
         if(accelSpeed>add_speed){
             accelSpeed=add_speed;
@@ -141,7 +140,7 @@ public class PlayerMovement : MonoBehaviour
                 current_max_speed=maxGroundSpeed/3;
                 ke=1.5f;
                 if(duckTimer>=duckTime){
-                    bc.size+=bc.size.y*1f/4*Vector3.down;
+                    bc.size+=bc.size.y/4*Vector3.down;
                     character.localPosition=bc.size.y/4*Vector3.down;
                     rb.position+=bc.size.y/6*Vector3.down;
                     isDucked=true;
@@ -150,18 +149,18 @@ public class PlayerMovement : MonoBehaviour
         }
         if(isDucking&&!di){
             
-            Vector3 wan=rb.position+bc.size.y/6*Vector3.up;
-            Vector3 ean=bc.size/2+bc.size.y/4*Vector3.down;
+            Vector3 standPos=rb.position+bc.size.y/6*Vector3.up;
+            Vector3 halfSize=bc.size/2+bc.size.y/4*Vector3.down;
             Debug.Log("from "+rb.position+" with distance "+(bc.size.y*7/12)+" real y "+rb.position.y+" box size "+(bc.size.y/4));
             // Standing up is refused while something blocks the space above the head.
-            if(Physics.BoxCast(rb.position,ean,Vector3.up,transform.rotation,bc.size.y*7/12)){
+            if(Physics.BoxCast(rb.position,halfSize,Vector3.up,transform.rotation,bc.size.y*7/12)){
                 return;
             }
             if(isDucked){
-                rb.position=wan;
+                rb.position=standPos;
                 // Grows the box by a third of the crouched height, which undoes the quarter
                 // shrink.
-                bc.size+=bc.size.y*1f/3*Vector3.up;
+                bc.size+=bc.size.y/3*Vector3.up;
                 character.localPosition=Vector3.zero;
             }
             isDucking=false;
@@ -200,25 +199,25 @@ public class PlayerMovement : MonoBehaviour
             current_max_speed=maxGroundSpeed/3;
             duckTimer=0;
             isDucking=true;
-            bc.size+=bc.size.y*1f/4*Vector3.down;
+            bc.size+=bc.size.y/4*Vector3.down;
             character.localPosition=bc.size.y/4*Vector3.down;
             isDucked=true;
         }
         if(isDucking&&!di){
-            Vector3 edi=bc.size/2+bc.size.y/4*Vector3.down;
+            Vector3 halfSize=bc.size/2+bc.size.y/4*Vector3.down;
             RaycastHit airHit;
-            Vector3 wan=rb.position;
+            Vector3 standPos=rb.position;
             // If ground is close below, uncrouching sets the body on it; it is only refused when
             // there is both ground below and a ceiling above.
-            if (Physics.BoxCast(rb.position,edi,Vector3.down,out airHit,transform.rotation,bc.size.y*7/12)){
-                wan=new Vector3(rb.position.x,bc.size.y*2/3+airHit.point.y,rb.position.z);
-                if(Physics.BoxCast(rb.position,edi,Vector3.up,transform.rotation,bc.size.y*7/12)){
+            if (Physics.BoxCast(rb.position,halfSize,Vector3.down,out airHit,transform.rotation,bc.size.y*7/12)){
+                standPos=new Vector3(rb.position.x,bc.size.y*2/3+airHit.point.y,rb.position.z);
+                if(Physics.BoxCast(rb.position,halfSize,Vector3.up,transform.rotation,bc.size.y*7/12)){
                     return;
                 }
             }
             if(isDucked){
-                rb.position=wan;
-                bc.size+=bc.size.y*1f/3*Vector3.up;
+                rb.position=standPos;
+                bc.size+=bc.size.y/3*Vector3.up;
                 character.localPosition=Vector3.zero;
             }
             isDucking=false;
@@ -257,14 +256,14 @@ public class PlayerMovement : MonoBehaviour
     /// </summary>
     private void stepUp(){
         Vector3 size=bc.size/2+bc.size.y/4*Vector3.down;
-        Vector3 ini=rb.position+bc.size.y/4*Vector3.down-vel.normalized*(0.3f);
-        Vector3 ini2=ini+bc.size.y/2*Vector3.up;
+        Vector3 origin=rb.position+bc.size.y/4*Vector3.down-vel.normalized*0.3f;
+        Vector3 upperOrigin=origin+bc.size.y/2*Vector3.up;
         RaycastHit hit;
         
         // Mathf.Approximately on the dot product keeps only exactly vertical faces, so slopes are
         // left to the slope projection.
-        if(Physics.BoxCast(ini,size,vel,out hit,transform.rotation,getSpeed(vel)*Time.fixedDeltaTime+0.3f)&&Mathf.Approximately(0,Vector3.Dot(Vector3.up,hit.normal))){
-            if(!Physics.BoxCast(ini2,size,vel,transform.rotation,hit.distance+0.01f)){
+        if(Physics.BoxCast(origin,size,vel,out hit,transform.rotation,getSpeed(vel)*Time.fixedDeltaTime+0.3f)&&Mathf.Approximately(0,Vector3.Dot(Vector3.up,hit.normal))){
+            if(!Physics.BoxCast(upperOrigin,size,vel,transform.rotation,hit.distance+0.01f)){
                 Vector3 descend=rb.position+vel*Time.fixedDeltaTime;
                 descend.y=hit.point.y+0.33f+bc.size.y/4;
                 if(Physics.BoxCast(descend,size,Vector3.down,out hit,transform.rotation,0.34f)){
