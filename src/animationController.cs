@@ -17,14 +17,11 @@ public class animationController : MonoBehaviour
     /// </summary>
     public void UpdateAnimation(input _input){
         
-        float h=_input.xi;
-        float c=_input.zi;
-        
         float t=0.25f;
         float x=anim.GetFloat("x");
         float z=anim.GetFloat("z");
-        float X=Mathf.Lerp(x,h,t);
-        float Z=Mathf.Lerp(z,c,t);
+        float X=Mathf.Lerp(x,_input.xi,t);
+        float Z=Mathf.Lerp(z,_input.zi,t);
         anim.SetFloat("z", Z);
         anim.SetFloat("x", X);
     }

@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -14,14 +13,14 @@ public class kz_control : MonoBehaviour
     public bool key1;
     public bool key2;
     public bool key3;
-    Stack<UnityEngine.Vector3> positionStack;
+    Stack<Vector3> positionStack;
 
     private void Awake()
     {
         key1=false;
         key2=false;
         key3=false;
-        positionStack=new Stack<UnityEngine.Vector3>();
+        positionStack=new Stack<Vector3>();
         pm=transform.GetComponent<PlayerMovement>();
         rb=transform.GetComponent<Rigidbody>();
         
