@@ -11,20 +11,19 @@ public class playerCamera : MonoBehaviour
     public int mode;
     private input _input;
     private Camera c;
-    private int cullingMask1;
-    private int cullingMask2;
+    private int firstPersonMask;
+    private int thirdPersonMask;
     void Awake(){
         Cursor.lockState = CursorLockMode.Locked;
         Cursor.visible = false;
         _input=character.GetComponent<input>();
         c=GetComponent<Camera>();
-        // cullingMask1 hides the Self layer for first person; cullingMask2 keeps the full mask for
-        // third person.
-        cullingMask1=c.cullingMask;
-        cullingMask2=c.cullingMask;
+        // The first-person mask hides the Self layer; the third-person mask keeps the full one.
+        firstPersonMask=c.cullingMask;
+        thirdPersonMask=c.cullingMask;
         int self_layer=1<<LayerMask.NameToLayer("Self");
-        cullingMask1&=~self_layer;
-        c.cullingMask=cullingMask1;
+        firstPersonMask&=~self_layer;
+        c.cullingMask=firstPersonMask;
     }
 
     // Update is called once per frame
@@ -56,9 +55,9 @@ public class playerCamera : MonoBehaviour
     public void setMode(int n){
         mode=n;
         if(mode==0){
-            c.cullingMask=cullingMask1;
+            c.cullingMask=firstPersonMask;
         }else if(mode==1){
-            c.cullingMask=cullingMask2;
+            c.cullingMask=thirdPersonMask;
         }
         
     }
